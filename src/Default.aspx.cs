@@ -11,6 +11,12 @@ using System.Data.SqlClient;
 
 public partial class _Default : System.Web.UI.Page
 {
+    string searchtext;
+    string jurrooo;
+    // The rights flag that the list handlers read from login9.viv into Session["vivas"]; never
+    // stored (no login9 row) counts as true, as in the handlers.
+    bool vivivi { get { return Session["vivas"] == null || (bool)Session["vivas"]; } }
+
     protected void SearchBase(object sender, EventArgs e)
     {
         // Trimming comes first, so a leading keyword such as "select x" still loses its "select "
