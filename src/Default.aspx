@@ -27,9 +27,15 @@
         </asp:DropDownList>
         <asp:TextBox ID="TextBox1" runat="server" />
         <asp:Button ID="Button1" runat="server" Text="Найти" OnClick="SearchBase" />
-        <asp:GridView ID="GridView1" runat="server" DataSourceID="SqlDataSource1" />
-        <asp:GridView ID="GridView2" runat="server" DataSourceID="SqlDataSource2" Visible="false" />
-        <asp:GridView ID="GridView3" runat="server" DataSourceID="SqlDataSource3" Visible="false" />
+        <asp:GridView ID="GridView1" runat="server" DataSourceID="SqlDataSource1" DataKeyNames="nom"
+            AutoGenerateSelectButton="true" OnSelectedIndexChanged="GridView_SelectedIndexChanged" />
+        <asp:Button ID="Button2" runat="server" Text="Скачать файл" OnClick="SaveFileFSFile" />
+        <asp:GridView ID="GridView2" runat="server" DataSourceID="SqlDataSource2" DataKeyNames="nomis" Visible="false"
+            AutoGenerateSelectButton="true" OnSelectedIndexChanged="GridView_SelectedIndexChanged" />
+        <asp:Button ID="Button3" runat="server" Text="Скачать файл" OnClick="SaveFileFS1File" />
+        <asp:GridView ID="GridView3" runat="server" DataSourceID="SqlDataSource3" DataKeyNames="nomis" Visible="false"
+            AutoGenerateSelectButton="true" OnSelectedIndexChanged="GridView_SelectedIndexChanged" />
+        <asp:Button ID="Button4" runat="server" Text="Скачать файл" OnClick="SaveFileFS2File" />
         <asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:DefaultConnection %>"
             ProviderName="<%$ ConnectionStrings:DefaultConnection.ProviderName %>" CancelSelectOnNullParameter="false"
             SelectCommand="SELECT *, (CASE WHEN  datt0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(datt0, 'DD.MM.YYYY') END) AS datt, (CASE WHEN  dkk0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(dkk0, 'DD.MM.YYYY') END) AS dkk, (CASE WHEN  nmestonah='' THEN to_number('0', '9999999999') ELSE to_number(nmestonah, '9999999999') END) AS nmm FROM vx WHERE org= @bassa and (pop1= @uusa or pop2= @uusa or pop3= @uusa or pop4= @uusa or pop5= @uusa or pop1= @adda or pop2= @adda or pop3= @adda or pop4= @adda or pop5= @adda) ORDER BY nom DESC">

@@ -17,6 +17,33 @@ public partial class _Default : System.Web.UI.Page
     // stored (no login9 row) counts as true, as in the handlers.
     bool vivivi { get { return Session["vivas"] == null || (bool)Session["vivas"]; } }
 
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        // Under Mono a grid that has never been bound binds twice inside its first DataBind and
+        // then fails to read its data keys, so the hidden grids are bound on the first visit too.
+        if (!IsPostBack)
+        {
+            GridView2.DataBind();
+            GridView3.DataBind();
+        }
+        else
+        {
+            // Mono's GridView binds again when a row is picked; the queries that the handlers
+            // chose are kept with the page (Page_PreRender), so that this binding lists the same
+            // rows.
+            SqlDataSource1.SelectCommand = (string)ViewState["select1"];
+            SqlDataSource2.SelectCommand = (string)ViewState["select2"];
+            SqlDataSource3.SelectCommand = (string)ViewState["select3"];
+        }
+    }
+
+    protected void Page_PreRender(object sender, EventArgs e)
+    {
+        ViewState["select1"] = SqlDataSource1.SelectCommand;
+        ViewState["select2"] = SqlDataSource2.SelectCommand;
+        ViewState["select3"] = SqlDataSource3.SelectCommand;
+    }
+
     protected void SearchBase(object sender, EventArgs e)
     {
         // Trimming comes first, so a leading keyword such as "select x" still loses its "select "

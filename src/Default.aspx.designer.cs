@@ -12,8 +12,11 @@ public partial class _Default
     protected global::System.Web.UI.WebControls.TextBox TextBox1;
     protected global::System.Web.UI.WebControls.Button Button1;
     protected global::System.Web.UI.WebControls.GridView GridView1;
+    protected global::System.Web.UI.WebControls.Button Button2;
     protected global::System.Web.UI.WebControls.GridView GridView2;
+    protected global::System.Web.UI.WebControls.Button Button3;
     protected global::System.Web.UI.WebControls.GridView GridView3;
+    protected global::System.Web.UI.WebControls.Button Button4;
     protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource1;
     protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource2;
     protected global::System.Web.UI.WebControls.SqlDataSource SqlDataSource3;

@@ -253,6 +253,13 @@ public partial class _Default : System.Web.UI.Page
     }
 
 
+    protected void GridView_SelectedIndexChanged(object sender, EventArgs e)
+    {
+        // Shared by the three grids: the picked row's key (nom or nomis) is the document number
+        // that the download handlers match to dopn.
+        Session["nfnf"] = ((GridView)sender).SelectedDataKey.Value;
+    }
+
     protected void SaveFileFSFile(object sender, EventArgs e)
     {
 

@@ -101,10 +101,14 @@ public static class Db
     public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
 
     // A new organisation in rekv; returns its number, and its name through naim.
+    public static decimal Number()
+    {
+        lock (random) return random.Next(1000, int.MaxValue);
+    }
+
     public static decimal Organisation(out string naim)
     {
-        decimal nn;
-        lock (random) nn = random.Next(1000, int.MaxValue);
+        decimal nn = Number();
         naim = Unique("Орг ");
         Run("INSERT INTO rekv (nn, naim) VALUES ($1, $2)", nn, naim);
         return nn;
