@@ -28,13 +28,13 @@
         <asp:TextBox ID="TextBox1" runat="server" />
         <asp:Button ID="Button1" runat="server" Text="Найти" OnClick="SearchBase" />
         <asp:GridView ID="GridView1" runat="server" DataSourceID="SqlDataSource1" DataKeyNames="nom"
-            AutoGenerateSelectButton="true" OnSelectedIndexChanged="GridView_SelectedIndexChanged" />
+            AutoGenerateSelectButton="true" SelectedRowStyle-BackColor="LightBlue" OnSelectedIndexChanged="GridView_SelectedIndexChanged" />
         <asp:Button ID="Button2" runat="server" Text="Скачать файл" OnClick="SaveFileFSFile" />
         <asp:GridView ID="GridView2" runat="server" DataSourceID="SqlDataSource2" DataKeyNames="nomis" Visible="false"
-            AutoGenerateSelectButton="true" OnSelectedIndexChanged="GridView_SelectedIndexChanged" />
+            AutoGenerateSelectButton="true" SelectedRowStyle-BackColor="LightBlue" OnSelectedIndexChanged="GridView_SelectedIndexChanged" />
         <asp:Button ID="Button3" runat="server" Text="Скачать файл" OnClick="SaveFileFS1File" />
         <asp:GridView ID="GridView3" runat="server" DataSourceID="SqlDataSource3" DataKeyNames="nomis" Visible="false"
-            AutoGenerateSelectButton="true" OnSelectedIndexChanged="GridView_SelectedIndexChanged" />
+            AutoGenerateSelectButton="true" SelectedRowStyle-BackColor="LightBlue" OnSelectedIndexChanged="GridView_SelectedIndexChanged" />
         <asp:Button ID="Button4" runat="server" Text="Скачать файл" OnClick="SaveFileFS2File" />
         <asp:SqlDataSource ID="SqlDataSource1" runat="server" ConnectionString="<%$ ConnectionStrings:DefaultConnection %>"
             ProviderName="<%$ ConnectionStrings:DefaultConnection.ProviderName %>" CancelSelectOnNullParameter="false"
