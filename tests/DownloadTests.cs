@@ -7,10 +7,7 @@ public class DownloadTests
 {
     static async Task<Browser> ShowOrganisation(string naim, string type)
     {
-        string user = Db.Unique("boss");
-        Db.User(user, false, Db.Unique("Отдел "));
-        var browser = await Browser.SignIn(user);
-        await browser.Raise("DropDownList2", naim);
+        var browser = await Browser.ShowWholeOrganisation(naim);
         await browser.Raise("DropDownList1", type);
         return browser;
     }

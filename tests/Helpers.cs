@@ -26,6 +26,16 @@ public class Browser
         return browser;
     }
 
+    // Signed in as a new user whose login9.viv is false, with the organisation chosen.
+    public static async Task<Browser> ShowWholeOrganisation(string naim)
+    {
+        string user = Db.Unique("boss");
+        Db.User(user, false, Db.Unique("Отдел "));
+        var browser = await SignIn(user);
+        await browser.Raise("DropDownList2", naim);
+        return browser;
+    }
+
     public async Task<string> Get(string path) => Html = await client.GetStringAsync(path);
 
     // Posts the current page's form with the given values; a page that comes back becomes the
@@ -100,12 +110,12 @@ public static class Db
 
     public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 10);
 
-    // A new organisation in rekv; returns its number, and its name through naim.
     public static decimal Number()
     {
         lock (random) return random.Next(1000, int.MaxValue);
     }
 
+    // A new organisation in rekv; returns its number, and its name through naim.
     public static decimal Organisation(out string naim)
     {
         decimal nn = Number();

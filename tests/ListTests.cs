@@ -17,11 +17,8 @@ public class ListTests
     {
         decimal org = Db.Organisation(out string naim), other = Db.Organisation(out _);
         Db.Run("INSERT INTO vx (nom, org) VALUES (5, $1), (9, $1), (7, $1), (8, $2)", org, other);
-        string user = Db.Unique("boss");
-        Db.User(user, false, Db.Unique("Отдел "));
 
-        var browser = await Browser.SignIn(user);
-        await browser.Raise("DropDownList2", naim);
+        var browser = await Browser.ShowWholeOrganisation(naim);
 
         Assert.Equal(new[] { "9", "7", "5" }, browser.Column("GridView1", "nom"));
     }
@@ -33,10 +30,7 @@ public class ListTests
         Db.Run("INSERT INTO vx (nom, org) VALUES (1, $1)", org);
         Db.Run("INSERT INTO ish (nomis, org) VALUES (2, $1)", org);
         Db.Run("INSERT INTO vnu (nomis, org) VALUES (3, $1)", org);
-        string user = Db.Unique("boss");
-        Db.User(user, false, Db.Unique("Отдел "));
-        var browser = await Browser.SignIn(user);
-        await browser.Raise("DropDownList2", naim);
+        var browser = await Browser.ShowWholeOrganisation(naim);
 
         await browser.Raise("DropDownList1", "Исходящие");
         Assert.Empty(browser.Column("GridView1", "nom"));
@@ -55,10 +49,7 @@ public class ListTests
         Db.Run("INSERT INTO vx (nom, org, dsnk0, ktr) VALUES (1, $1, '', false), (2, $1, '01.02.2024', false), (3, $1, '', true)", org);
         foreach (var table in new[] { "ish", "vnu" })
             Db.Run("INSERT INTO " + table + " (nomis, org, datisp0, kon) VALUES (1, $1, '', false), (2, $1, '01.02.2024', false), (3, $1, '', true)", org);
-        string user = Db.Unique("boss");
-        Db.User(user, false, Db.Unique("Отдел "));
-        var browser = await Browser.SignIn(user);
-        await browser.Raise("DropDownList2", naim);
+        var browser = await Browser.ShowWholeOrganisation(naim);
 
         foreach (var (type, grid, key) in new[] { ("Входящие", "GridView1", "nom"), ("Исходящие", "GridView2", "nomis"), ("Внутренние", "GridView3", "nomis") })
         {
@@ -79,10 +70,7 @@ public class ListTests
     {
         decimal org = Db.Organisation(out string naim);
         Db.Run("INSERT INTO vx (nom, org, tema) VALUES (1, $1, 'квартальный отчёт'), (2, $1, 'приказ')", org);
-        string user = Db.Unique("boss");
-        Db.User(user, false, Db.Unique("Отдел "));
-        var browser = await Browser.SignIn(user);
-        await browser.Raise("DropDownList2", naim);
+        var browser = await Browser.ShowWholeOrganisation(naim);
 
         await browser.Search("  select от'чёт ");
         Assert.Equal(new[] { "1" }, browser.Column("GridView1", "nom"));
