@@ -42,6 +42,10 @@ public partial class _Default : System.Web.UI.Page
         ViewState["select1"] = SqlDataSource1.SelectCommand;
         ViewState["select2"] = SqlDataSource2.SelectCommand;
         ViewState["select3"] = SqlDataSource3.SelectCommand;
+        // Each download button reads its own table, so it shows only with its own grid.
+        Button2.Visible = GridView1.Visible;
+        Button3.Visible = GridView2.Visible;
+        Button4.Visible = GridView3.Visible;
     }
 
     protected void SearchBase(object sender, EventArgs e)

@@ -27,6 +27,7 @@ public class DownloadTests
             first, second, new byte[] { 1, 2, 3 }, new byte[] { 0, 255, 10, 13 });
         var browser = await ShowOrganisation(naim, type);
 
+        Assert.Equal(new[] { button }, new[] { "Button2", "Button3", "Button4" }.Where(b => browser.Html.Contains($"name=\"{b}\"")));
         await Pick(browser, grid, key, second);
         var response = await browser.Post("Default.aspx", (button, "Скачать файл"));
 
