@@ -337,7 +337,7 @@ public partial class _Default : System.Web.UI.Page
                             Response.Buffer = true;
                             Response.ContentType = "application/octet-stream";
                             Response.AddHeader("content-disposition",
-                             "attachment;filename=" + ddac);
+                             "attachment;filename=\"" + ddac + "\";filename*=UTF-8''" + Uri.EscapeDataString(ddac));
                             Response.Charset = "";
                             Response.Cache.SetCacheability(HttpCacheability.NoCache);
                             // The column is cast straight to a byte array, so foto0 has to hold
@@ -435,7 +435,7 @@ public partial class _Default : System.Web.UI.Page
                         Response.Buffer = true;
                         Response.ContentType = "application/octet-stream";
                         Response.AddHeader("content-disposition",
-                         "attachment;filename=" + ddac);
+                         "attachment;filename=\"" + ddac + "\";filename*=UTF-8''" + Uri.EscapeDataString(ddac));
                         Response.Charset = "";
                         Response.Cache.SetCacheability(HttpCacheability.NoCache);
                         Response.BinaryWrite((Byte[])dr.GetValue(0));
@@ -530,7 +530,7 @@ public partial class _Default : System.Web.UI.Page
                             Response.Buffer = true;
                             Response.ContentType = "application/octet-stream";
                             Response.AddHeader("content-disposition",
-                             "attachment;filename=" + ddac);
+                             "attachment;filename=\"" + ddac + "\";filename*=UTF-8''" + Uri.EscapeDataString(ddac));
                             Response.Charset = "";
                             Response.Cache.SetCacheability(HttpCacheability.NoCache);
                             Response.BinaryWrite((Byte[])dr.GetValue(0));

@@ -31,7 +31,7 @@ public class DownloadTests
         await Pick(browser, grid, key, second);
         var response = await browser.Post("Default.aspx", (button, "Скачать файл"));
 
-        Assert.Matches(@"^attachment; ?filename=second\.bin$", Browser.Disposition(response));
+        Assert.Matches(@"^attachment; ?filename=""second\.bin""; ?filename\*=UTF-8''second\.bin$", Browser.Disposition(response));
         Assert.Equal(new byte[] { 0, 255, 10, 13 }, await response.Content.ReadAsByteArrayAsync());
         Assert.Equal(2, browser.Column(grid, key).Count);
     }
