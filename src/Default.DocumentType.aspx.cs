@@ -54,19 +54,19 @@ public partial class _Default : System.Web.UI.Page
         Panel5.Visible = false;
         Panel6.Visible = false;
 
-        decimal baas;
-        string osnov;
-        // If no login9 row matches the user, baa keeps this default text and is still passed as
+        decimal organisationNumber;
+        string department;
+        // If no login9 row matches the user, parentKey keeps this default text and is still passed as
         // @key to the second query.
-        string baa = "не задан";
-        // With no matching login9 row, viva stays true, so the restricted queries filtered by pop1
+        string parentKey = "не задан";
+        // With no matching login9 row, restricted stays true, so the restricted queries filtered by pop1
         // to pop5 are used.
-        bool viva = true;
+        bool restricted = true;
 
         // Session["baas"] starts at 1 and changes only if rekv has a row for the value chosen in
         // DropDownList2.
-        baas = 1;
-        Session["baas"] = baas;
+        organisationNumber = 1;
+        Session["baas"] = organisationNumber;
 
         var connString = GetConnectionStringByName("DefaultConnection");
         using (var conn = new NpgsqlConnection(connString))
@@ -87,8 +87,8 @@ public partial class _Default : System.Web.UI.Page
                 {
                     Console.WriteLine(dr.GetString(0) + "\t" + dr.GetBoolean(1));
                     Session["aab"] = dr.GetString(0);
-                    baa = dr.GetString(0);
-                    viva = dr.GetBoolean(1);
+                    parentKey = dr.GetString(0);
+                    restricted = dr.GetBoolean(1);
                     Session["vivas"] = dr.GetBoolean(1);
                 }
             }
@@ -101,7 +101,7 @@ public partial class _Default : System.Web.UI.Page
             // Looks up login9 by the parent value read above, limited to rows whose parent is
             // '0_'. The text of the last match goes into Session["aad"].
             command = new NpgsqlCommand("SELECT text, parent FROM login9 where key = @key and parent = '0_' ;", conn);
-            command.Parameters.AddWithValue("@key", baa);
+            command.Parameters.AddWithValue("@key", parentKey);
 
             dr = command.ExecuteReader();
 
@@ -112,7 +112,7 @@ public partial class _Default : System.Web.UI.Page
                 {
                     Console.WriteLine(dr.GetString(0) + "\t" + dr.GetString(1));
                     Session["aad"] = dr.GetString(0);
-                    osnov = dr.GetString(0);
+                    department = dr.GetString(0);
                 }
             }
             else
@@ -152,7 +152,7 @@ public partial class _Default : System.Web.UI.Page
             // none of them runs and each SelectCommand keeps its previous text.
             if (DropDownList3.SelectedValue == "Все")
             {
-                if (viva == false)
+                if (restricted == false)
                 {
                     // Each CASE turns an empty text column into a fixed value before conversion,
                     // because to_date and to_number cannot parse ''. For example datt0 = '' gives
@@ -176,7 +176,7 @@ public partial class _Default : System.Web.UI.Page
             // datisp0, so the column name differs between the tables.
             if (DropDownList3.SelectedValue == "Не исполненные")
             {
-                if (viva == false)
+                if (restricted == false)
                 {
                     SqlDataSource1.SelectCommand = "SELECT *, (CASE WHEN  datt0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(datt0, 'DD.MM.YYYY') END) AS datt, (CASE WHEN  dkk0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(dkk0, 'DD.MM.YYYY') END) AS dkk, (CASE WHEN  nmestonah='' THEN to_number('0', '9999999999') ELSE to_number(nmestonah, '9999999999') END) AS nmm FROM vx WHERE dsnk0='' and org=@bassa ORDER BY nom DESC";
                     SqlDataSource2.SelectCommand = "SELECT *, (CASE WHEN  datt0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(datt0, 'DD.MM.YYYY') END) AS datt, (CASE WHEN  dsk0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(dsk0, 'DD.MM.YYYY') END) AS dsk, (CASE WHEN  nmestonah='' THEN to_number('0', '9999999999') ELSE to_number(nmestonah, '9999999999') END) AS nmm FROM ish WHERE datisp0='' and org=@bassa ORDER BY nomis DESC";
@@ -192,7 +192,7 @@ public partial class _Default : System.Web.UI.Page
             // The control flag is ktr in vx but kon in ish and vnu.
             if (DropDownList3.SelectedValue == "На контроле")
             {
-                if (viva == false)
+                if (restricted == false)
                 {
                     SqlDataSource1.SelectCommand = "SELECT *, (CASE WHEN  datt0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(datt0, 'DD.MM.YYYY') END) AS datt, (CASE WHEN  dkk0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(dkk0, 'DD.MM.YYYY') END) AS dkk, (CASE WHEN  nmestonah='' THEN to_number('0', '9999999999') ELSE to_number(nmestonah, '9999999999') END) AS nmm FROM vx WHERE ktr=true and org=@bassa ORDER BY nom DESC";
                     SqlDataSource2.SelectCommand = "SELECT *, (CASE WHEN  datt0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(datt0, 'DD.MM.YYYY') END) AS datt, (CASE WHEN  dsk0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(dsk0, 'DD.MM.YYYY') END) AS dsk, (CASE WHEN  nmestonah='' THEN to_number('0', '9999999999') ELSE to_number(nmestonah, '9999999999') END) AS nmm FROM ish WHERE kon=true and org=@bassa ORDER BY nomis DESC";
@@ -208,7 +208,7 @@ public partial class _Default : System.Web.UI.Page
             // "Done" is the reverse of the open filter: the completion column is not empty.
             if (DropDownList3.SelectedValue == "Исполненные")
             {
-                if (viva == false)
+                if (restricted == false)
                 {
                     SqlDataSource1.SelectCommand = "SELECT *, (CASE WHEN  datt0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(datt0, 'DD.MM.YYYY') END) AS datt, (CASE WHEN  dkk0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(dkk0, 'DD.MM.YYYY') END) AS dkk, (CASE WHEN  nmestonah='' THEN to_number('0', '9999999999') ELSE to_number(nmestonah, '9999999999') END) AS nmm FROM vx WHERE dsnk0<>'' and org=@bassa ORDER BY nom DESC";
                     SqlDataSource2.SelectCommand = "SELECT *, (CASE WHEN  datt0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(datt0, 'DD.MM.YYYY') END) AS datt, (CASE WHEN  dsk0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(dsk0, 'DD.MM.YYYY') END) AS dsk, (CASE WHEN  nmestonah='' THEN to_number('0', '9999999999') ELSE to_number(nmestonah, '9999999999') END) AS nmm FROM ish WHERE datisp0<>'' and org=@bassa ORDER BY nomis DESC";

@@ -17,19 +17,19 @@ public partial class _Default : System.Web.UI.Page
         Session["serr"] = "";
         Session["sese"] = "";
         Session["dese"] = 1;
-        decimal a;
-        string aab;
+        decimal organisationNumber;
+        string department;
         // This placeholder becomes the key of the second query whenever the user is not found in
         // login9. In that case the second query only matches a row whose key is this literal.
-        string aad="не задан";
-        // vhod starts true, so a user with no login9 row gets the department-restricted queries
+        string parentKey="не задан";
+        // restricted starts true, so a user with no login9 row gets the department-restricted queries
         // rather than the whole organisation.
-        bool vhod = true;
+        bool restricted = true;
 
         // baas defaults to 1 and keeps that value when no rekv row matches the selected
         // organisation name.
-        a = decimal.One;
-        Session["baas"] = a;
+        organisationNumber = decimal.One;
+        Session["baas"] = organisationNumber;
 
         using (var connection = new NpgsqlConnection(GetConnectionStringByName("DefaultConnection")))
         {
@@ -51,8 +51,8 @@ public partial class _Default : System.Web.UI.Page
                         {
                             Console.WriteLine((reader.GetString(0) + "\t" + reader.GetBoolean(1)));
                             Session["aab"] = reader.GetString(0);
-                            aad = reader.GetString(0);
-                            vhod = reader.GetBoolean(1);
+                            parentKey = reader.GetString(0);
+                            restricted = reader.GetBoolean(1);
                             Session["vivas"] = reader.GetBoolean(1);
                         }
                     }
@@ -67,9 +67,9 @@ public partial class _Default : System.Web.UI.Page
                 // the previous @text is not sent along with @key.
                 comand.CommandText = "SELECT text, parent FROM login9 where key = @key and parent = '0_' ;";
                 comand.Parameters.Clear();
-                // aad holds the parent value read from the first query, so the second query looks
+                // parentKey holds the parent value read from the first query, so the second query looks
                 // up the login9 row whose key equals it and whose parent is '0_'.
-                comand.Parameters.AddWithValue("@key", aad);
+                comand.Parameters.AddWithValue("@key", parentKey);
 
                 using (NpgsqlDataReader reader = comand.ExecuteReader())
                 {
@@ -82,7 +82,7 @@ public partial class _Default : System.Web.UI.Page
                         {
                             Console.WriteLine((reader.GetString(0) + "\t" + reader.GetString(1)));
                             Session["aad"] = reader.GetString(0);
-                            aab = reader.GetString(0);
+                            department = reader.GetString(0);
 
 
                         }
@@ -121,7 +121,7 @@ public partial class _Default : System.Web.UI.Page
                 }
 
                 // The reader results have all been copied into locals and the session by this
-                // point, so the SQL branches below depend only on vhod and the status list.
+                // point, so the SQL branches below depend only on restricted and the status list.
                 connection.Close();
             }
         }
@@ -131,9 +131,9 @@ public partial class _Default : System.Web.UI.Page
         // the commands they already had.
         if(DropDownList3.SelectedValue=="Все")
         {
-            // vhod false shows every document of the organisation. vhod true adds a filter so only
+            // restricted false shows every document of the organisation. restricted true adds a filter so only
             // rows where one of pop1 to pop5 equals @uusa or @adda are returned.
-            if (vhod == false)
+            if (restricted == false)
             {
 
                 // Each CASE turns an empty text column into a fixed value before conversion, so
@@ -159,7 +159,7 @@ public partial class _Default : System.Web.UI.Page
         }
         if (DropDownList3.SelectedValue == "Не исполненные")
         {
-            if (vhod == false)
+            if (restricted == false)
             {
                 // Open documents are found by an empty completion column. That column is dsnk0 in
                 // vx but datisp0 in ish and vnu.
@@ -181,7 +181,7 @@ public partial class _Default : System.Web.UI.Page
         }
         if (DropDownList3.SelectedValue == "На контроле")
         {
-            if (vhod == false)
+            if (restricted == false)
             {
                 // Under control uses the boolean ktr in vx and kon in ish and vnu.
                 SqlDataSource1.SelectCommand = "SELECT *, (CASE WHEN  datt0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(datt0, 'DD.MM.YYYY') END) AS datt, (CASE WHEN  dkk0='' THEN to_date('01.01.1900', 'DD.MM.YYYY') ELSE to_date(dkk0, 'DD.MM.YYYY') END) AS dkk, (CASE WHEN  nmestonah='' THEN to_number('0', '9999999999') ELSE to_number(nmestonah, '9999999999') END) AS nmm FROM vx WHERE ktr=TRUE and org= @bassa ORDER BY nom DESC";
@@ -202,7 +202,7 @@ public partial class _Default : System.Web.UI.Page
         }
         if (DropDownList3.SelectedValue == "Исполненные")
         {
-            if (vhod == false)
+            if (restricted == false)
             {
                 // Done is the exact complement of open: the same completion column must be
                 // non-empty.

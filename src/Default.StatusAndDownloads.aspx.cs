@@ -17,12 +17,12 @@ public partial class _Default : System.Web.UI.Page
     {
         // Session["baas"] starts at 1 and keeps that value when the organization in DropDownList2
         // has no rekv row.
-        decimal postid;
-        string lop;
-        String temp = "не задан";
-        bool abask = true;
-        postid = 1;
-        Session["baas"] = postid;
+        decimal organisationNumber;
+        string department;
+        String parentKey = "не задан";
+        bool restricted = true;
+        organisationNumber = 1;
+        Session["baas"] = organisationNumber;
         Session["serr"] = "";
 
 
@@ -47,8 +47,8 @@ public partial class _Default : System.Web.UI.Page
                     Console.WriteLine(dr.GetString(0) + "\t" + (dr.GetBoolean(1)));
 
                     Session["aab"] = dr.GetString(0);
-                    temp = dr.GetString(0);
-                    abask = dr.GetBoolean(1);
+                    parentKey = dr.GetString(0);
+                    restricted = dr.GetBoolean(1);
 
                     Session["vivas"] = dr.GetBoolean(1);
                    
@@ -64,9 +64,9 @@ public partial class _Default : System.Web.UI.Page
             dr.Close();
 
             // The parent value read above is used as the key here. When no login row was found,
-            // temp still holds "не задан" and this lookup matches on that text.
+            // parentKey still holds "не задан" and this lookup matches on that text.
             NpgsqlCommand cmdr = new NpgsqlCommand("SELECT text, parent FROM login9 where key = @key and parent = '0_' ;" , conn);
-            cmdr.Parameters.AddWithValue("key", temp);
+            cmdr.Parameters.AddWithValue("key", parentKey);
 
             NpgsqlDataReader rr = cmdr.ExecuteReader();
             if (rr.HasRows)
@@ -77,7 +77,7 @@ public partial class _Default : System.Web.UI.Page
                     Console.WriteLine(rr.GetString(0) + "\t" + rr.GetString(1));
 
                     Session["aad"] = rr.GetString(0);
-                    lop = rr.GetString(0);
+                    department = rr.GetString(0);
 
                 }
             }
@@ -122,11 +122,11 @@ public partial class _Default : System.Web.UI.Page
                 if (DropDownList3.SelectedValue == "Все")
                 {
 
-                    if (abask == false)
+                    if (restricted == false)
                     {
 
                         // A false viv flag lists every document of the selected organization; a
-                        // true flag, or no matching login row, leaves abask at true and uses the
+                        // true flag, or no matching login row, leaves restricted at true and uses the
                         // narrower queries below. Empty date text becomes 01.01.1900 and empty
                         // nmestonah becomes 0, because to_date and to_number cannot parse an empty
                         // string. With these defaults the derived datt, dkk and nmm columns can
@@ -153,7 +153,7 @@ public partial class _Default : System.Web.UI.Page
                 if (DropDownList3.SelectedValue == "Не исполненные")
                 {
 
-                    if (abask == false)
+                    if (restricted == false)
                     {
 
                         // In vx the document counts as not done while dsnk0 is empty. In ish and
@@ -176,7 +176,7 @@ public partial class _Default : System.Web.UI.Page
                 if (DropDownList3.SelectedValue == "На контроле")
                 {
 
-                    if (abask == false)
+                    if (restricted == false)
                     {
 
                         // The control flag is ktr in vx and kon in ish and vnu.
@@ -199,7 +199,7 @@ public partial class _Default : System.Web.UI.Page
                 if (DropDownList3.SelectedValue == "Исполненные")
                 {
 
-                    if (abask == false)
+                    if (restricted == false)
                     {
 
                         // Done is the reverse of the pending test: a non-empty dsnk0 in vx and a
@@ -275,7 +275,7 @@ public partial class _Default : System.Web.UI.Page
                 NpgsqlCommand cmda = new NpgsqlCommand("SELECT fstream FROM nast;", conn);
 
                 conn.Open();
-                string ddac;
+                string fileName;
 
                 NpgsqlDataReader dra = cmda.ExecuteReader();
                 if (dra.HasRows)
@@ -312,14 +312,14 @@ public partial class _Default : System.Web.UI.Page
                 {
 
 
-                    ddac = dr.GetString(1);
+                    fileName = dr.GetString(1);
 
                     // A row whose file content is null is only logged, and the loop moves on to
                     // the next matching row.
                     if (dr.IsDBNull(0))
                     {
 
-                        System.Console.WriteLine("{0} is unavailable.", ddac);
+                        System.Console.WriteLine("{0} is unavailable.", fileName);
 
                     }
                     else
@@ -328,8 +328,8 @@ public partial class _Default : System.Web.UI.Page
                         // InStrRev gives the 1-based position of the last dot in the trimmed name.
                         // For " a.pdf " this is 2, and Right(5 - 2) gives "pdf". With no dot the
                         // result is 0 and the whole name is returned.
-                        int rpos = Strings.InStrRev(Strings.Trim(ddac), ".", -1, CompareMethod.Binary);
-                        String mybeishka = Strings.Right(Strings.Trim(ddac), Strings.Len(Strings.Trim(ddac)) - rpos);
+                        int rpos = Strings.InStrRev(Strings.Trim(fileName), ".", -1, CompareMethod.Binary);
+                        String extension = Strings.Right(Strings.Trim(fileName), Strings.Len(Strings.Trim(fileName)) - rpos);
 
                             // Clear drops any page markup already buffered, and buffering lets the
                             // headers below be set before the body is sent.
@@ -337,7 +337,7 @@ public partial class _Default : System.Web.UI.Page
                             Response.Buffer = true;
                             Response.ContentType = "application/octet-stream";
                             Response.AddHeader("content-disposition",
-                             "attachment;filename=\"" + ddac + "\";filename*=UTF-8''" + Uri.EscapeDataString(ddac));
+                             "attachment;filename=\"" + fileName + "\";filename*=UTF-8''" + Uri.EscapeDataString(fileName));
                             Response.Charset = "";
                             Response.Cache.SetCacheability(HttpCacheability.NoCache);
                             // The column is cast straight to a byte array, so foto0 has to hold
@@ -383,7 +383,7 @@ public partial class _Default : System.Web.UI.Page
                 NpgsqlCommand cmda = new NpgsqlCommand("SELECT fstream FROM nast;", conn);
 
                 conn.Open();
-                string ddac;
+                string fileName;
 
                 NpgsqlDataReader dra = cmda.ExecuteReader();
                 if (dra.HasRows)
@@ -417,25 +417,25 @@ public partial class _Default : System.Web.UI.Page
                 {
 
 
-                    ddac = dr.GetString(1);
+                    fileName = dr.GetString(1);
 
                     if (dr.IsDBNull(0))
                     {
 
-                        System.Console.WriteLine("{0} is unavailable.", ddac);
+                        System.Console.WriteLine("{0} is unavailable.", fileName);
 
                     }
                     else
                     {
 
-                        int rpos = Strings.InStrRev(Strings.Trim(ddac), ".", -1, CompareMethod.Binary);
-                        String mybeishka = Strings.Right(Strings.Trim(ddac), Strings.Len(Strings.Trim(ddac)) - rpos);
+                        int rpos = Strings.InStrRev(Strings.Trim(fileName), ".", -1, CompareMethod.Binary);
+                        String extension = Strings.Right(Strings.Trim(fileName), Strings.Len(Strings.Trim(fileName)) - rpos);
 
                         Response.Clear();
                         Response.Buffer = true;
                         Response.ContentType = "application/octet-stream";
                         Response.AddHeader("content-disposition",
-                         "attachment;filename=\"" + ddac + "\";filename*=UTF-8''" + Uri.EscapeDataString(ddac));
+                         "attachment;filename=\"" + fileName + "\";filename*=UTF-8''" + Uri.EscapeDataString(fileName));
                         Response.Charset = "";
                         Response.Cache.SetCacheability(HttpCacheability.NoCache);
                         Response.BinaryWrite((Byte[])dr.GetValue(0));
@@ -477,7 +477,7 @@ public partial class _Default : System.Web.UI.Page
                 NpgsqlCommand cmda = new NpgsqlCommand("SELECT fstream FROM nast;", conn);
 
                 conn.Open();
-                string ddac;
+                string fileName;
 
                  NpgsqlDataReader dra = cmda.ExecuteReader();
                  if (dra.HasRows)
@@ -511,26 +511,26 @@ public partial class _Default : System.Web.UI.Page
                     while (dr.Read())
                     {
 
-                    ddac = dr.GetString(1);
+                    fileName = dr.GetString(1);
 
 
                     if (dr.IsDBNull(0))
                      {
 
-                        System.Console.WriteLine("{0} is unavailable.", ddac);
+                        System.Console.WriteLine("{0} is unavailable.", fileName);
 
                     }
                      else
                      {
 
-                         int rpos = Strings.InStrRev(Strings.Trim(ddac), ".", -1, CompareMethod.Binary);
-                         String mybeishka = Strings.Right(Strings.Trim(ddac), Strings.Len(Strings.Trim(ddac)) - rpos);
+                         int rpos = Strings.InStrRev(Strings.Trim(fileName), ".", -1, CompareMethod.Binary);
+                         String extension = Strings.Right(Strings.Trim(fileName), Strings.Len(Strings.Trim(fileName)) - rpos);
 
                             Response.Clear();
                             Response.Buffer = true;
                             Response.ContentType = "application/octet-stream";
                             Response.AddHeader("content-disposition",
-                             "attachment;filename=\"" + ddac + "\";filename*=UTF-8''" + Uri.EscapeDataString(ddac));
+                             "attachment;filename=\"" + fileName + "\";filename*=UTF-8''" + Uri.EscapeDataString(fileName));
                             Response.Charset = "";
                             Response.Cache.SetCacheability(HttpCacheability.NoCache);
                             Response.BinaryWrite((Byte[])dr.GetValue(0));

@@ -15,7 +15,7 @@ public partial class _Default : System.Web.UI.Page
     string jurrooo;
     // The rights flag that the list handlers read from login9.viv into Session["vivas"]; never
     // stored (no login9 row) counts as true, as in the handlers.
-    bool vivivi { get { return Session["vivas"] == null || (bool)Session["vivas"]; } }
+    bool Restricted { get { return Session["vivas"] == null || (bool)Session["vivas"]; } }
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -75,9 +75,9 @@ public partial class _Default : System.Web.UI.Page
         // gets the same text the queries use.
         Session["serr"] = searchtext;
 
-        // When vivivi is false the search covers the whole organisation (org = @bassa). Otherwise
+        // When Restricted is false the search covers the whole organisation (org = @bassa). Otherwise
         // it also keeps only rows where one of pop1..pop5 equals @uusa or @adda.
-        if (vivivi == false)
+        if (Restricted == false)
         {
             // position(@serch in col) > 0 is a case-sensitive substring match on any listed
             // column. An empty @serch matches every row with a non-null column, so an empty box
