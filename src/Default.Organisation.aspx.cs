@@ -233,8 +233,7 @@ public partial class _Default : System.Web.UI.Page
         // These session values are stored after binding, recording that an organisation has been
         // picked and which one.
         Session["organ"] = "Yes";
-        jurrooo = DropDownList2.SelectedValue;
-        Session["orgaa"] = jurrooo;
+        Session["orgaa"] = DropDownList2.SelectedValue;
     }
 
 

@@ -285,8 +285,6 @@ public partial class _Default : System.Web.UI.Page
 
                         Console.WriteLine(dra.GetBoolean(0));
 
-                        Boolean foto = dra.GetBoolean(0);
-
                     }
                 }
                 else
@@ -393,8 +391,6 @@ public partial class _Default : System.Web.UI.Page
 
                         Console.WriteLine(dra.GetBoolean(0));
 
-                        Boolean foto = dra.GetBoolean(0);
-
                     }
                 }
                 else
@@ -486,8 +482,6 @@ public partial class _Default : System.Web.UI.Page
                      {
 
                          Console.WriteLine(dra.GetBoolean(0));
-
-                         Boolean foto = dra.GetBoolean(0);
 
                      }
                  }

@@ -12,7 +12,6 @@ using System.Data.SqlClient;
 public partial class _Default : System.Web.UI.Page
 {
     string searchtext;
-    string jurrooo;
     // The rights flag that the list handlers read from login9.viv into Session["vivas"]; never
     // stored (no login9 row) counts as true, as in the handlers.
     bool Restricted { get { return Session["vivas"] == null || (bool)Session["vivas"]; } }
